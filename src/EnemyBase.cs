@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Type used to instantiate enemy and spawner prefabs.
+/// </summary>
+public class EnemyBase : MonoBehaviour {
+
+}

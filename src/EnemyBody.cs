@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Enemy bodies are found by this type when homing bullets pick targets.
+/// </summary>
+public class EnemyBody : BodyComponent {
+
+    void Start() {
+    }
+
+    void Update() {
+    }
+}

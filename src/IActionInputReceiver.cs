@@ -1,0 +1,7 @@
+public interface IActionInputReceiver
+{
+    /// <summary>
+    /// Called every frame the shot input is held.
+    /// </summary>
+    void OnAction();
+}

@@ -1,0 +1,7 @@
+public interface ISpecialActionReceiver
+{
+    /// <summary>
+    /// Called every frame the special input is held.
+    /// </summary>
+    void OnSpecialAction();
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class ParticleDeleter : MonoBehaviour {
+
+    ParticleSystem system;
+	// Use this for initialization
+	void Start () {
+        system = particleSystem;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	    // Removes the object once all its particles are finished.
+	    if(!system.IsAlive())
+        {
+
+            Destroy(gameObject);
+        }
+	}
+}
