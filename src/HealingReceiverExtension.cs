@@ -1,6 +1,9 @@
 using UnityEngine;
 
 public interface IHealingReceiver : IDamageReceiver {
+    /// <summary>
+    /// The values passed are the hit points after healing and the amount healed.
+    /// </summary>
     void OnHealingReceived(int actualHitPoints, int healAmount);
 }
 

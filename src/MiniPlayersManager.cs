@@ -2,7 +2,6 @@ using System;
 using Assets.Scripts.GUI.GameGui;
 using UnityEngine;
 using System.Collections;
-using Assets.Scripts.Weapon;
 
 public class MiniPlayersManager : MonoBehaviour, IGUIPlayerInterface, IGUIPlayersOperations
 {

@@ -5,7 +5,7 @@ public class ParticleDeleter : MonoBehaviour {
     ParticleSystem system;
 	// Use this for initialization
 	void Start () {
-        system = particleSystem;
+        system = GetComponent<ParticleSystem>();
 	}
 	
 	// Update is called once per frame
