@@ -84,8 +84,9 @@ namespace UnityEngine
 
             List<MonoBehaviour> starting;
             while ((starting = Behaviours().Where(b => b.awoken && !b.started).ToList()).Count > 0)
-                foreach (var behaviour in starting.Where(b => !b.started))
+                foreach (var behaviour in starting)
                 {
+                    if (behaviour.started || !Runs(behaviour)) continue;
                     behaviour.started = true;
                     SendMessage(behaviour, "Start");
                 }
@@ -286,7 +287,7 @@ namespace UnityEngine
             if (t.IsArray) return Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             if (typeof(Delegate).IsAssignableFrom(t)) return false;
-            return t.IsPrimitive || t.IsEnum || t == typeof(string) || t.Assembly == typeof(Host).Assembly || t.IsSerializable;
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.Assembly == typeof(Host).Assembly || t.IsSerializable;
         }
 
         static object CopyValue(object value, Dictionary<Object, Object> map)
