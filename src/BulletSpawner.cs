@@ -17,11 +17,10 @@ public class BulletSpawner : MonoBehaviour
         ObjectUtils.CheckIfNull(Bullet, "bullet", this);
         shootAnimation = GetComponentInChildren<ShootAnimation>();
         particles = GetComponentInChildren<ParticleSystem>();
-        // Multipliers are read once at start; later changes to parents have no effect.
-        UpdateMultipliers();
     }
 
     void UpdateMultipliers() {
+        reloadSpeedMultiplier = bulletSpeedMultiplier = damageMultiplier = 1f;
         var attackComponent = this.GetComponentInParent<AttackComponent>();
         var bulletFormation = this.GetComponentInParent<BulletFormation>();
 
@@ -40,6 +39,8 @@ public class BulletSpawner : MonoBehaviour
     }
 
     public void SpawnBullet() {
+        // Multipliers are read at each attempt, so a buff counts only while it lasts.
+        UpdateMultipliers();
         // A multiplier below 1 shortens the delay, so it reloads faster.
         if (lastBulletSpawnTime + BulletSpawnDelay * reloadSpeedMultiplier < Time.time) {
             CreateBullet();

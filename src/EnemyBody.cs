@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class EnemyBody : BodyComponent {
 
-    void Start() {
-    }
-
     void Update() {
     }
 }

@@ -16,6 +16,7 @@ public class EnemyManager : MonoBehaviour {
     [SerializeField] float SpawnerSpawningRadius;
     [SerializeField] ParticleSystem vertexParticles;
     [SerializeField] float VartexShowTime = 2f;
+    [SerializeField] Text WaveText;
 
     private System.Random random = new System.Random();
 
@@ -75,7 +76,7 @@ public class EnemyManager : MonoBehaviour {
     }
 
     private void ShowWaveNumber(int number) {
-
+        WaveText.text = "Wave " + (number + 1);
     }
 
     private IEnumerator CreateVertex() {

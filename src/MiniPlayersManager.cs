@@ -155,7 +155,7 @@ public class MiniPlayersManager : MonoBehaviour, IGUIPlayerInterface, IGUIPlayer
         // Money is taken only once the upgrade timer has finished.
         playerBase.CurrentMoney -= player.UpgradeCost;
 
-        Destroy(player);
+        Destroy(player.PlayerPivot.gameObject);
         // The slot now points at the new escort, which the hangar reads again before showing it.
         players[(int)number] = newPlayerBase;
     }
@@ -172,10 +172,8 @@ public class MiniPlayersManager : MonoBehaviour, IGUIPlayerInterface, IGUIPlayer
         hangar.PerformOperationOnPlayer(number, HealCoroutine(number), (MiniPlayerBase ignoredPlayer) =>
         {
             IsOperationOngoing = false;
+            GetPlayer(number).State = PlayerState.Regular;
         });
-		// Runs right after the heal starts, not when it ends, so the Repairing state lasts no
-		// time.
-		GetPlayer(number).State = PlayerState.Regular;
     }
 
     private IEnumerator HealCoroutine(PlayerNumber number)
@@ -223,7 +221,7 @@ public class MiniPlayersManager : MonoBehaviour, IGUIPlayerInterface, IGUIPlayer
         newPlayerBase.transform.localRotation = player.transform.localRotation;
         newPlayerBase.IsInGame = true;
         newPlayerBase.Number = number;
-        Destroy(player);
+        Destroy(player.PlayerPivot.gameObject);
         players[(int)number] = newPlayerBase;
     }
 }

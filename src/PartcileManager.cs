@@ -29,6 +29,7 @@ public class PartcileManager : MonoBehaviour {
         if (!SKALATOPALA)
         {
             cam.GameOver();
+            Instantiate(GameOverExplosionPrefab, FindObjectOfType<MasterPlayerBody>().transform.position, Quaternion.identity);
             SKALATOPALA = true;
         }
     }

@@ -66,7 +66,13 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         [SerializeField] float duration = 1f;
+        [SerializeField] bool playOnAwake = true;
         [NonSerialized] float playedAt = float.NegativeInfinity;
+
+        internal override void OnActiveChanged(bool active)
+        {
+            if (active && playOnAwake) Play();
+        }
 
         public bool isPlaying { get { return IsAlive(); } }
 
