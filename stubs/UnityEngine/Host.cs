@@ -172,7 +172,7 @@ namespace UnityEngine
         static bool Ready(Coroutine c)
         {
             if (c.done) return false;
-            if (c.waitFor is WaitForSeconds) return Time.time >= c.resumeAt;
+            if (c.waitFor is WaitForSeconds) return Time.time > c.resumeAt;
             var inner = c.waitFor as Coroutine;
             return inner == null || inner.done;
         }

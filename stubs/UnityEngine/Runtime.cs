@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get { return Host.frame * deltaTime; } }
+        public static float time { get { return (float)(Host.frame / 60.0); } }
         public static float deltaTime { get { return 1f / 60f; } }
     }
 
