@@ -118,13 +118,14 @@ public class EnemyTests
         Assert.Equal(1f, Shot().BulletDamageMultiplier, 4);
     }
 
-    // Every drop is certain and goes to one power-up, set on the prefabs as the inspector would.
+    // Every drop is certain and goes to one power-up, set on the prefabs as the inspector would;
+    // a total weight of 1 makes every roll 0, the edge of the pick.
     static void Weigh(int weighted)
     {
         foreach (var dropper in Play.EnemyPrefabs().Select(e => e.GetComponent<DropperComponent>()))
         {
             Scenes.Set(dropper, "DropChance", 1f);
-            for (int i = 0; i < dropper.PowerUps.Count; i++) dropper.PowerUps[i].DropChance = i == weighted ? 25 : 0;
+            for (int i = 0; i < dropper.PowerUps.Count; i++) dropper.PowerUps[i].DropChance = i == weighted ? 1 : 0;
         }
     }
 

@@ -123,6 +123,7 @@ public class EscortTests
         Assert.Equal(MiniPlayerType.FastDps, upgraded.Type);
         Assert.Equal(50, ship.CurrentMoney);
         Assert.Equal(3, Play.All<BulletSpawner>().Count(s => s.GetComponentInParent<MiniPlayerBase>() == upgraded));
+        Assert.Equal(4, Play.All<MiniPlayerPivot>().Length);
 
         ship.CurrentMoney = 1000;
         Play.Run("click Player1", "wait 0.1");
@@ -176,7 +177,7 @@ public class EscortTests
         Play.Run("wait 1.7");
         Assert.Equal(MiniPlayerType.Healer, Play.Escort(1).Type);
         Assert.True(Play.Escort(1).IsInGame);
-        Assert.Single(Play.All<MiniPlayerBase>(), e => e.Number == PlayerNumber.Player1);
+        Assert.Equal(4, Play.All<MiniPlayerPivot>().Length);
     }
 
     [Fact]

@@ -35,6 +35,7 @@ public class ShipTests
         Assert.Equal(Vector3.zero, ship.Position);
 
         Assert.True(Play.Until(() => ship.Position != Vector3.zero, 4f));
+        Assert.True(ship.Position.magnitude < 0.01f);
         Play.Run("wait 1");
         var before = ship.Position;
         Play.Run("wait 1");
