@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +13,7 @@ public class BodyTests
         var go = new GameObject("Body");
         go.SetActive(false);
         var body = go.AddComponent<T>();
-        typeof(BodyComponent).GetField("maxHitPoints", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(body, maxHitPoints);
+        Scenes.Set(body, "maxHitPoints", maxHitPoints);
         go.SetActive(true);
         Host.Frame();
         return body;
