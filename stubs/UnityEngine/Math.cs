@@ -156,10 +156,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random generator = new System.Random();
+        static readonly System.Random generator = new System.Random();
 
         public static float value { get { return (float)generator.NextDouble(); } }
-
-        public static void InitState(int seed) { generator = new System.Random(seed); }
     }
 }

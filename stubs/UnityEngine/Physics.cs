@@ -28,7 +28,6 @@ namespace UnityEngine
     public static class LayerMask
     {
         public static int NameToLayer(string layerName) { return System.Array.IndexOf(Host.layerNames, layerName); }
-        public static string LayerToName(int layer) { return Host.layerNames[layer] ?? ""; }
     }
 
     public static class Physics2D

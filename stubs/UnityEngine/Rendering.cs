@@ -57,8 +57,6 @@ namespace UnityEngine
 
         public void SetTrigger(int id) { triggers.Add(id); }
 
-        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
-
         // A trigger reads as set once it has been set, since no state machine consumes it.
         public bool GetBool(int id) { return triggers.Contains(id); }
     }

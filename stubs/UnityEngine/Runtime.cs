@@ -26,7 +26,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message, Object context) { Log("Warning: " + message); }
         public static void LogError(object message) { Log("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }

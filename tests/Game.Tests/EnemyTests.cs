@@ -14,14 +14,14 @@ public class EnemyTests
         Assert.Contains("text WaveText: Wave 1\n", screen);
         Assert.True(Play.Get<ParticleSystem>(Play.Find<EnemyManager>(), "vertexParticles").isPlaying);
 
-        Assert.True(Play.Until(() => Play.All<EnemySpawner>().Any(s => Play.Get<bool>(s, "initialized")), 7f));
+        Assert.True(Play.Until(() => Play.ArrivedSpawners() > 0, 7f));
         var spawner = Assert.Single(Play.All<EnemySpawner>());
         Assert.Equal(8f, spawner.transform.localPosition.magnitude, 3);
         Assert.StartsWith("Enemy1", Play.NewEnemy(8f).name);
 
         spawner.GetComponent<EnemyBody>().DealDamage(1000);
         Assert.Contains("text WaveText: Wave 2\n", Play.Run("wait 0.1"));
-        Assert.True(Play.Until(() => Play.All<EnemySpawner>().Count(s => Play.Get<bool>(s, "initialized")) == 2, 9f));
+        Assert.True(Play.Until(() => Play.ArrivedSpawners() == 2, 9f));
     }
 
     [Theory]
@@ -31,7 +31,7 @@ public class EnemyTests
     {
         Play.MainScene();
         Scenes.Set(Play.Find<EnemyManager>(), "StartingWave", wave);
-        Assert.True(Play.Until(() => Play.All<EnemySpawner>().Count(s => Play.Get<bool>(s, "initialized")) == spawners, 10f));
+        Assert.True(Play.Until(() => Play.ArrivedSpawners() == spawners, 10f));
         Play.Run("wait 2");
         Assert.Equal(spawners, Play.All<EnemySpawner>().Length);
         Assert.All(Play.All<EnemySpawner>(), s => Assert.Equal(delayMultiplier, Play.Get<float>(s, "spawnDelayMultiplier"), 4));

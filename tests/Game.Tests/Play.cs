@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -46,12 +45,13 @@ static class Play
 
     public static T Get<T>(object target, string field)
     {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) return (T)info.GetValue(target);
-        }
-        throw new MissingFieldException(field);
+        return (T)Scenes.Field(target, field).GetValue(target);
+    }
+
+    // Spawners that have flown in and been given their level.
+    public static int ArrivedSpawners()
+    {
+        return All<EnemySpawner>().Count(s => Get<bool>(s, "initialized"));
     }
 
     public static MiniPlayerBase Escort(int n)
