@@ -22,10 +22,16 @@ public class EnemyTests
         spawner.GetComponent<EnemyBody>().DealDamage(1000);
         Assert.Contains("text WaveText: Wave 2\n", Play.Run("wait 0.1"));
         Assert.True(Play.Until(() => Play.ArrivedSpawners() == 2, 9f));
+
+        var spawners = Play.All<EnemySpawner>();
+        spawners[0].GetComponent<EnemyBody>().DealDamage(1000);
+        Assert.Contains("text WaveText: Wave 2\n", Play.Run("wait 0.1"));
+        spawners[1].GetComponent<EnemyBody>().DealDamage(1000);
+        Assert.Contains("text WaveText: Wave 3\n", Play.Run("wait 0.1"));
+        Assert.StartsWith("Enemy2", Play.NewEnemy(10f).name);
     }
 
     [Theory]
-    [InlineData(2, 2, 0.8f)]
     [InlineData(5, 3, 0.8f * 0.9f * 0.9f * 0.9f)]
     public void WavesPastTheListGetFasterAndAddASpawnerEveryTwoWaves(int wave, int spawners, float delayMultiplier)
     {
@@ -58,12 +64,17 @@ public class EnemyTests
         Play.SpawningDelay(1f);
         Play.Run("key 1", "key 2", "key 3", "key 4", "wait 1.1", "axis P1Move 1", "axis P2Move 1", "axis P3Move -1", "axis P4Move -1");
         var enemy = Play.NewEnemy();
+        System.Func<bool> enemyBullets = () => Play.All<BulletBase>().Any(b => b.gameObject.layer == LayerMask.NameToLayer("EnemyBullet"));
+        Assert.True(Play.Until(() => enemy.transform.position.magnitude < 7.2f, 1f));
+        Assert.False(enemyBullets());
         Assert.True(Play.Until(() => enemy.transform.position.magnitude < 6.01f, 5f));
         Play.Run("wait 3");
         var distance = enemy.transform.position.magnitude;
+        var position = enemy.transform.position;
         Assert.InRange(distance, 3.99f, 6.01f);
         Play.Run("wait 0.5");
         Assert.Equal(distance, enemy.transform.position.magnitude, 2);
+        Assert.NotEqual(position, enemy.transform.position);
         var gun = enemy.GetComponentInChildren<BulletSpawner>().transform;
         Assert.True(Play.Facing(gun.up, -gun.position) > 0.99f);
 

@@ -41,8 +41,11 @@ public class EscortTests
         Play.Run("key 1", "wait 1.1", "click Player1", "wait 0.1", "click ClassChange1", "click Next1", "click Next1", "click Healer1", "wait 5.2");
         Assert.Equal(MiniPlayerType.Healer, Play.Escort(1).Type);
 
+        // Escort 1 fires up from (0, 1.8): the enemy above is nearer the bullets, the one below nearer the ship.
+        var enemy = Play.EnemyPrefabs().First();
+        Object.Instantiate(enemy, new Vector3(0f, 7f, 0f), Quaternion.identity);
+        var target = Object.Instantiate(enemy, new Vector3(0f, -5f, 0f), Quaternion.identity);
         Play.Run("axis P1Shot 1", "wait 0.5");
-        var target = Play.All<EnemyBody>().OrderBy(e => e.transform.position.magnitude).First();
         var bullets = Play.All<BulletMovementFollower>();
         Assert.NotEmpty(bullets);
         Assert.All(bullets, b => Assert.True(Play.Facing(b.transform.up, target.transform.position - b.transform.position) > 0.99f));

@@ -62,10 +62,12 @@ public class ShipTests
         var ship = Play.Find<MasterPlayerBase>();
         ship.Body.DealDamage(225);
         ship.CurrentMoney += 5;
+        ship.AddMana(-40);
         Play.Run("key 1", "wait 1.1");
         Play.Escort(1).PlayerBody.DealDamage(10);
         screen = Play.Run("wait 0.1");
         Assert.Contains("slider HpBar 75/300\n", screen);
+        Assert.Contains("slider ManaBar 60/100\n", screen);
         Assert.Contains("text MoneyPanel: 105\n", screen);
         Assert.Contains("text Player1Text: \n", screen);
         Assert.Contains("slider Player1Hp 40/50\n", screen);
@@ -112,6 +114,8 @@ public class ShipTests
     public void MusicPlaysOneTrackAtATimeAndThenADifferentOne()
     {
         Play.MainScene();
+        // Seed 1 gives the same first two picks of three, so a pick that keeps the ended track repeats it.
+        Scenes.Set(Play.Find<AudioManager>(), "r", new System.Random(1));
         Play.SpawningDelay(1000f);
         Play.Run("wait 0.1");
         var first = Assert.Single(Play.All<AudioSource>());
