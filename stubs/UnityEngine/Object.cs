@@ -25,7 +25,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -34,9 +33,7 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t) { Host.ScheduleDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
 
-        public static Object Instantiate(Object original) { return Host.Instantiate(original, null, null); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Host.Instantiate(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Instantiate(original, position, rotation); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Instantiate(original, position, rotation); }
 
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
@@ -54,8 +51,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return activeCache && !destroyed; } }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -182,7 +177,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 }

@@ -46,10 +46,9 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        float min, max = 1f, current;
+        float max = 1f, current;
 
-        public float minValue { get { return min; } set { min = value; this.value = current; } }
         public float maxValue { get { return max; } set { max = value; this.value = current; } }
-        public float value { get { return current; } set { current = Mathf.Clamp(value, min, max); } }
+        public float value { get { return current; } set { current = Mathf.Clamp(value, 0f, max); } }
     }
 }
