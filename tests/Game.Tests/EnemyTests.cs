@@ -64,9 +64,8 @@ public class EnemyTests
         Play.SpawningDelay(1f);
         Play.Run("key 1", "key 2", "key 3", "key 4", "wait 1.1", "axis P1Move 1", "axis P2Move 1", "axis P3Move -1", "axis P4Move -1");
         var enemy = Play.NewEnemy();
-        System.Func<bool> enemyBullets = () => Play.All<BulletBase>().Any(b => b.gameObject.layer == LayerMask.NameToLayer("EnemyBullet"));
         Assert.True(Play.Until(() => enemy.transform.position.magnitude < 7.2f, 1f));
-        Assert.False(enemyBullets());
+        Assert.DoesNotContain(Play.All<BulletBase>(), b => b.gameObject.layer == LayerMask.NameToLayer("EnemyBullet"));
         Assert.True(Play.Until(() => enemy.transform.position.magnitude < 6.01f, 5f));
         Play.Run("wait 3");
         var distance = enemy.transform.position.magnitude;
