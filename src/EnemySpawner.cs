@@ -26,8 +26,8 @@ public class EnemySpawner : MonoBehaviour {
 
     void Start() {
         body = GetComponent<BodyComponent>();
-        // Seeded from the position hash so spawners at different places get different sequences.
-        random = new System.Random(transform.position.GetHashCode());
+        // Every spawner starts at the vertex point, so each takes its own seed to get its own sequence.
+        random = new System.Random();
         CalculateNextSpawnDelay();
     }
 

@@ -213,7 +213,7 @@ public class MiniPlayersManager : MonoBehaviour, IGUIPlayerInterface, IGUIPlayer
         yield return new WaitForSeconds(3); // Timer
         // Indexed by MiniPlayerType, so PlayerTypes must be in the same order as the enum.
         var pivot = PlayerTypes[(int)type];
-        var newPlayer = (MiniPlayerPivot)Instantiate(pivot, pivot.transform.position, pivot.transform.rotation);
+        var newPlayer = (MiniPlayerPivot)Instantiate(pivot, player.PlayerPivot.transform.position, player.PlayerPivot.transform.rotation);
         newPlayer.transform.parent = transform;
         newPlayer.transform.localScale = pivot.transform.localScale;
         var newPlayerBase = newPlayer.GetComponentInChildren<MiniPlayerBase>();

@@ -118,11 +118,12 @@ public class EnemyTests
         FlyInto(Drop(2));
         Assert.InRange(healed, 37, 112);
 
+        Scenes.Set(Play.EnemyPrefabs().First().GetComponent<DropperComponent>().PowerUps[3].PowerUp, "DamageBuff", 0.5f);
         FlyInto(Drop(3));
         var attack = Play.Escort(1).GetComponent<MiniPlayerAttack>();
-        Assert.InRange(attack.DamageMultiplier, 1.5f, 2.5f);
+        Assert.InRange(attack.DamageMultiplier, 1.25f, 1.75f);
         Play.Run("key 1", "wait 1.1");
-        Assert.InRange(Shot().BulletDamageMultiplier, 1.5f, 2.5f);
+        Assert.InRange(Shot().BulletDamageMultiplier, 1.25f, 1.75f);
         Play.Run("key 1", "wait 8", "key 1", "wait 1.1");
         Assert.Equal(1f, attack.DamageMultiplier, 4);
         Assert.Equal(1f, Shot().BulletDamageMultiplier, 4);

@@ -164,7 +164,8 @@ public class EscortTests
     {
         Play.MainScene();
         Play.SpawningDelay(1000f);
-        Play.Run("key 1", "wait 1.1", "click Player1", "wait 0.1", "click ClassChange1");
+        Play.Run("key 1", "wait 1.1", "axis P1Move 1", "wait 0.25", "axis P1Move 0", "click Player1", "wait 0.1", "click ClassChange1");
+        var at = Play.Escort(1).transform.position;
         var classButtons = Play.Find<ClassesPanel>().ClassButtons;
         System.Func<string> shown = () => classButtons.Single(b => b.gameObject.activeInHierarchy).name;
         Assert.Equal("HeavyDps1", shown());
@@ -180,6 +181,8 @@ public class EscortTests
         Play.Run("wait 1.7");
         Assert.Equal(MiniPlayerType.Healer, Play.Escort(1).Type);
         Assert.True(Play.Escort(1).IsInGame);
+        Assert.Equal(at.x, Play.Escort(1).transform.position.x, 2);
+        Assert.Equal(at.y, Play.Escort(1).transform.position.y, 2);
         Assert.Equal(4, Play.All<MiniPlayerPivot>().Length);
     }
 

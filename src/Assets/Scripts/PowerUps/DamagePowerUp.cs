@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Assets.Scripts.PowerUps {
     public class DamagePowerUp : PowerUpBase {
 
-        [Range(0f, 1f)] public int DamageBuff;
+        [Range(0f, 1f)] public float DamageBuff;
         public int TimeInSeconds;
 
         public override void Effect(MasterPlayerBase playerBase) {
