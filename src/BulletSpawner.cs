@@ -54,7 +54,7 @@ public class BulletSpawner : MonoBehaviour
             Debug.LogWarning("No bullet set!", this);
             return;
         }
-        var bullet = (Instantiate(Bullet, transform.position, transform.rotation) as BulletBase);
+        var bullet = Instantiate(Bullet, transform.position, transform.rotation);
         // Bullets are parented to the shared container so they outlive the shooter.
         bullet.transform.parent = EnemiesContainer.Instance.transform;
 

@@ -88,7 +88,7 @@ public class EnemyManager : MonoBehaviour {
         // Spawner levels above the list clamp to its last entry.
         var availableSpawners = EnemySpawnersOnLevel[Math.Min(EnemySpawnersOnLevel.Count - 1, enemySpawnerLevel)];
         var spawnerPrefab = availableSpawners.Enemies[random.Next(0, availableSpawners.Enemies.Count)];
-        var spawner = (Instantiate(spawnerPrefab) as EnemyBase).GetComponent<EnemySpawner>();
+        var spawner = Instantiate(spawnerPrefab).GetComponent<EnemySpawner>();
         var spawnerDestination = RandomCircle(SpawnerSpawningRadius);
         spawner.transform.parent = EnemyContainer.transform;
 

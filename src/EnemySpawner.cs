@@ -54,7 +54,7 @@ public class EnemySpawner : MonoBehaviour {
     void CreateEnemy() {
         var enemyType = EnemiesOnLevel[currentLevel];
         var enemy = enemyType.Enemies[random.Next(0, enemyType.Enemies.Count)];
-        var instantiatedEnemy = Instantiate(enemy, transform.position, transform.rotation) as EnemyBase;
+        var instantiatedEnemy = Instantiate(enemy, transform.position, transform.rotation);
         // Shares the spawner's parent so enemies live in the same container.
         instantiatedEnemy.transform.parent = transform.parent;
     }

@@ -11,7 +11,7 @@ public class GetScore : MonoBehaviour {
 	void Start () {
         // Overwrites any inspector value with the Text on this same object, so that component must
         // be present.
-        TextRenderer = GetComponent<Text>() as Text;
+        TextRenderer = GetComponent<Text>();
 	}
 	
 	// Update is called once per frame

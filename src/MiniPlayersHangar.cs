@@ -21,7 +21,7 @@ public class MiniPlayersHangar : MonoBehaviour {
         var minis = new MiniPlayerBase[playerCount];
         for (var i = 0; i < playerCount; i++)
         {
-            var pivot = (MiniPlayerPivot)Instantiate(StartingPlayerPrefab);
+            var pivot = Instantiate(StartingPlayerPrefab);
             pivot.transform.parent = transform;
             pivot.transform.localPosition = StartingPlayerPrefab.transform.localPosition;
             pivot.transform.localScale = StartingPlayerPrefab.transform.localScale;

@@ -141,7 +141,7 @@ public class MiniPlayersManager : MonoBehaviour, IGUIPlayerInterface, IGUIPlayer
         var player = GetPlayer(number);
         yield return new WaitForSeconds(player.UpgradeTime); // Timer
         var pivot = player.PlayerPivot.transform;
-        var newPlayer = (MiniPlayerPivot)Instantiate(player.NextLevel, pivot.position, pivot.rotation);
+        var newPlayer = Instantiate(player.NextLevel, pivot.position, pivot.rotation);
         newPlayer.transform.parent = transform;
         newPlayer.transform.localScale = pivot.localScale;
 
@@ -213,7 +213,7 @@ public class MiniPlayersManager : MonoBehaviour, IGUIPlayerInterface, IGUIPlayer
         yield return new WaitForSeconds(3); // Timer
         // Indexed by MiniPlayerType, so PlayerTypes must be in the same order as the enum.
         var pivot = PlayerTypes[(int)type];
-        var newPlayer = (MiniPlayerPivot)Instantiate(pivot, player.PlayerPivot.transform.position, player.PlayerPivot.transform.rotation);
+        var newPlayer = Instantiate(pivot, player.PlayerPivot.transform.position, player.PlayerPivot.transform.rotation);
         newPlayer.transform.parent = transform;
         newPlayer.transform.localScale = pivot.transform.localScale;
         var newPlayerBase = newPlayer.GetComponentInChildren<MiniPlayerBase>();

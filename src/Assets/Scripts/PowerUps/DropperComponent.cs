@@ -28,7 +28,7 @@ namespace Assets.Scripts.PowerUps {
 
             // First roll decides whether anything drops at all.
             if (chance <= DropChance) {
-                var drop = (PowerUpBase)Instantiate(GetRandom(), transform.position, transform.rotation);
+                var drop = Instantiate(GetRandom(), transform.position, transform.rotation);
                 drop.transform.parent = EnemiesContainer.Instance.transform;
             }
         }
