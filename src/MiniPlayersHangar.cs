@@ -72,7 +72,6 @@ public class MiniPlayersHangar : MonoBehaviour {
 
     public bool PerformOperationOnPlayer(PlayerNumber playerNumber, IEnumerator operation, Action<MiniPlayerBase> callback = null)
     {
-        var player = manager.GetPlayer(playerNumber);
         StartCoroutine(PerformOperationCoroutine(playerNumber, operation, callback));
         return true;
     }

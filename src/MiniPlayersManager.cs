@@ -168,7 +168,6 @@ public class MiniPlayersManager : MonoBehaviour, IGUIPlayerInterface, IGUIPlayer
         }
         IsOperationOngoing = true;
         GetPlayer(number).State = PlayerState.Repairing;
-        var player = GetPlayer(number);
         hangar.PerformOperationOnPlayer(number, HealCoroutine(number), (MiniPlayerBase ignoredPlayer) =>
         {
             IsOperationOngoing = false;

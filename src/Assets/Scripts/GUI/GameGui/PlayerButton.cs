@@ -30,8 +30,6 @@ namespace Assets.Scripts.GUI.GameGui
             // Unlike the bars, there is no null check, so a missing GameGUIManager throws here.
             var playersOperations = guiManager.GetPlayerGUIInterface<IGUIPlayersOperations>();
             playersOperations.OperationConditionChanged += playersOperations_OperationConditionChanged;
-
-            var playerData = playersOperations.GetPlayerData(PlayerNumber);
         }
 
         void playersOperations_OperationConditionChanged(IGUIPlayersOperations obj)

@@ -30,7 +30,6 @@ namespace Assets.Scripts.GUI.GameGui
         private void Refresh()
         {
             var playersOperations = guiManager.GetPlayerGUIInterface<IGUIPlayersOperations>();
-            var playerData = playersOperations.GetPlayerData(PlayerNumber);
             RefreshState(playersOperations);
         }
 
