@@ -20,8 +20,8 @@ public class MiniPlayerPivot : MonoBehaviour {
         }
         set
         {
-            var currentY = turretTransform.localPosition;
-            turretTransform.localPosition = new Vector3(currentY.x, value, currentY.z);
+            var localPosition = turretTransform.localPosition;
+            turretTransform.localPosition = new Vector3(localPosition.x, value, localPosition.z);
         }
     }
 

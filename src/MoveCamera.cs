@@ -4,7 +4,7 @@ public class MoveCamera : MonoBehaviour
 {
     Animator anim;
     int hash = Animator.StringToHash("GameOver");
-    bool test = false;
+    bool isGameOver = false;
     public GameObject GameOverGUI;
     public Score Sco;
 
@@ -18,9 +18,9 @@ public class MoveCamera : MonoBehaviour
     public void GameOver()
     {
         // The flag makes game over run only once, so the trigger and score stop are not repeated.
-        if (!test)
+        if (!isGameOver)
         {
-            test = true;
+            isGameOver = true;
             anim.SetTrigger(hash);
             Sco.IsPlaying = false;
         }
@@ -28,7 +28,7 @@ public class MoveCamera : MonoBehaviour
 
     void Update()
     {
-        if (test)
+        if (isGameOver)
         {
             timer += Time.deltaTime;
 

@@ -6,7 +6,7 @@ public class PartcileManager : MonoBehaviour {
     [SerializeField]
     private GameObject GameOverExplosionPrefab;
     public MoveCamera cam;
-    private bool SKALATOPALA = false;
+    private bool isGameOver = false;
 
     public static PartcileManager GetInstance()
     {
@@ -26,11 +26,11 @@ public class PartcileManager : MonoBehaviour {
     public void GameOverExplosion()
     {
         // Guards so the game-over camera runs only once however many deaths are reported.
-        if (!SKALATOPALA)
+        if (!isGameOver)
         {
             cam.GameOver();
             Instantiate(GameOverExplosionPrefab, FindObjectOfType<MasterPlayerBody>().transform.position, Quaternion.identity);
-            SKALATOPALA = true;
+            isGameOver = true;
         }
     }
 }
